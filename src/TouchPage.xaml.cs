@@ -137,11 +137,10 @@ namespace Touch
         {
             MessageBoxResult result = MessageBox.Show("Draw something to white screen.Please press back button, when you are ready.");
 
-            // When the message box returns OK and there is a page to go back to, the page leaves
-            // at once and the layout is never shown. The layout and Done button appear only when
-            // the message box returns something else, when there is no back stack, or when GoBack
-            // throws.
-            if (result == MessageBoxResult.OK && NavigationService.CanGoBack == true)
+            // When the message box is dismissed without OK and there is a page to go back to, the
+            // page leaves at once. Otherwise, or when GoBack throws, the layout appears, and in the
+            // sequence the Done button too.
+            if (result != MessageBoxResult.OK && NavigationService.CanGoBack == true)
             {
                 try
                 {

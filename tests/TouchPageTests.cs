@@ -30,6 +30,13 @@ namespace Touch.Tests
         }
 
         [Fact]
+        public void OpenBehindAPageLeavesOnlyWhenDismissedWithoutOK()
+        {
+            Assert.Contains("LayoutRoot Visible\ndoneButton Visible", Run("OK\n", "/Main.xaml", Sequence));
+            Assert.Contains("ready.\nGoBack /Main.xaml\nLayoutRoot Collapsed", Run("no\n", "/Main.xaml", Sequence));
+        }
+
+        [Fact]
         public void DrawLeavesJoinedSegmentsWhileTheFingerIsDownOnTheCanvas()
         {
             var output = Run("OK\nmove 1 1\ndown 5 5\nmove 10 10\nmove 20 15\nup\nmove 30 30\ndown 40 40\nleave\nmove 50 50\n", Page);
