@@ -91,7 +91,7 @@ namespace Touch
             {
                 NavigationService.Navigate(new Uri(qs, UriKind.Relative));
             }
-            if (NavigationService.CanGoBack)
+            else if (NavigationService.CanGoBack)
             {
                 NavigationService.GoBack();
             }

@@ -49,7 +49,7 @@ namespace Touch.Tests
         public void DoneGoesToPassFailInTheSequenceAndStaysHiddenElsewhere()
         {
             var output = Run("OK\ndown 5 5\nup\ndone\n", Sequence);
-            Assert.Contains("Navigate /CareTestSequence;component/PassFailPage.xaml?id=Touch Test\nGoBack " + Sequence, output);
+            Assert.Contains("Navigate /CareTestSequence;component/PassFailPage.xaml?id=Touch Test\nLayoutRoot", output);
             Assert.Contains("doneButton Collapsed", Run("OK\ndown 5 5\nup\n", Page));
         }
 
