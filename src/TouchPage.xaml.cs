@@ -75,7 +75,7 @@ namespace Touch
             bLeftMouseBtnDown = false;
             if (GetRunContext() == "CareTestSequence")
             {
-                if (doneButton.Visibility != Visibility.Collapsed)
+                if (doneButton.Visibility == Visibility.Collapsed)
                 {
                     doneButton.Visibility = Visibility.Visible;
                 }
